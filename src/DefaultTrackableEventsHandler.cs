@@ -19,7 +19,8 @@ public class DefaultTrackableEventsHandler : MonoBehaviour {
 		Instance = this;
 	}
 	void Start () {
-	
+		Vuforia.VuforiaARController.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
+		Vuforia.VuforiaARController.Instance.RegisterOnPauseCallback(OnPaused);
 	}
 	
 	// Update is called once per frame

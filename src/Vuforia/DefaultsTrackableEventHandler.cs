@@ -28,6 +28,11 @@ namespace Vuforia
                 mTrackableBehaviour.RegisterTrackableEventHandler(this);
             }
 
+			// The page's content, for VRIntegrationHelpe.HideAllModel.
+			foreach (Transform item in transform) {
+				Global.allImageTarget.Add (item.gameObject);
+			}
+
 			// Children start hidden until the target is found.
 			OnTrackingLost();
         }
