@@ -185,16 +185,20 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		Dictionary<string, bool> bools = new Dictionary<string, bool> ();
+		bool run;
 		string state = "Base Layer.idle";
 		float time;
 
-		public void SetBool (string name, bool value) => bools [name] = value;
+		// The controller has the one bool, isrun.
+		public void SetBool (string name, bool value)
+		{
+			if (name == "isrun") run = value;
+		}
+
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) => new AnimatorStateInfo { fullName = state, normalizedTime = time };
 
 		void Update ()
 		{
-			bools.TryGetValue ("isrun", out bool run);
 			time = run && state == "Base Layer.run" ? time + 0.25f : 0;
 			state = run ? "Base Layer.run" : "Base Layer.idle";
 		}
