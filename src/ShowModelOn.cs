@@ -177,5 +177,6 @@ public class ShowModelOn : MonoBehaviour {
 		}
 		// Unload(false) releases the bundle but keeps the instantiated objects.
 		bundle.Unload(false);
+		www.Dispose ();
 	}
 }

@@ -212,7 +212,7 @@ namespace UnityEngine
 	}
 
 	// Loads a file:// URL at once; the yield that waits for it lasts a frame.
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public AssetBundle assetBundle;
 
@@ -221,6 +221,8 @@ namespace UnityEngine
 			string path = url.Remove (0, "file://".Length);
 			if (File.Exists (path)) assetBundle = new AssetBundle (File.ReadAllLines (path));
 		}
+
+		public void Dispose () => assetBundle = null;
 	}
 
 	/// <summary>

@@ -12,7 +12,8 @@ namespace Vuforia
         
         private TrackableBehaviour mTrackableBehaviour;
 		/// <summary>
-		/// Set on the first match and never cleared, so every later loss switches to SCAN_AFEAR.
+		/// Set on the first match and never cleared, so every later loss of the page shown switches
+		/// to SCAN_AFEAR.
 		/// </summary>
 		private bool isFirstFound;
         #endregion // PRIVATE_MEMBER_VARIABLES
@@ -71,11 +72,12 @@ namespace Vuforia
 					OnTrackingFound();
 				}
 			} else {
-                // On loss the content is hidden. After an earlier find, the name stays as
-                // currentModleName for the large-model view.
+                // On loss the content is hidden. After an earlier find, the loss of the page shown
+                // keeps its name as currentModleName for the large-model view; other pages' losses
+                // leave the page shown alone.
                 if (mTrackableBehaviour.TrackableName.Contains(ChooseManager.choose_instance.currentBook)) {
 					OnTrackingLost ();
-					if (isFirstFound) {
+					if (isFirstFound && ChooseManager.choose_instance.currentModleName == mTrackableBehaviour.TrackableName) {
 						VRIntegrationHelpe.vr_intance.m_state = VRIntegrationHelpe.MState.SCAN_AFEAR;
 						Global.lastTrackName = string.Empty;
 						ChooseManager.choose_instance.currentModleName = mTrackableBehaviour.TrackableName;
