@@ -26,14 +26,14 @@ public class ShowModelOn : MonoBehaviour {
 
 	float m_time;
 
-	MyRotate initScript;
+	MyRotate rotateScript;
 
 	public Text bookNameText;
 	public Text modleNameText;
 
 	void Start(){
 
-		initScript = GetComponent<MyRotate> ();
+		rotateScript = GetComponent<MyRotate> ();
 		// The coroutine resumes only after the file load yields, so the animator check below still
 		// sees null; Update corrects the play button once the model loads.
 		StartCoroutine(LoadGameObject(ChooseManager.choose_instance.pathURL));
@@ -130,13 +130,13 @@ public class ShowModelOn : MonoBehaviour {
 	public void InitModel(){
 		ChooseManager.choose_instance.PlayMusic ();
 		// MyRotate's stored values are cleared along with the transform, so the reset covers both.
-		initScript.oldPosition1 = new Vector2 (0, 0);
-		initScript.oldPosition2 = new Vector2 (0, 0);
+		rotateScript.oldPosition1 = new Vector2 (0, 0);
+		rotateScript.oldPosition2 = new Vector2 (0, 0);
 		transform.position = initModelVec;
 		transform.rotation = initRotation;
 		transform.localScale = initScale;
-		initScript.x = 0;
-		initScript.y = 0;
+		rotateScript.x = 0;
+		rotateScript.y = 0;
 		shijiaoIma.SetActive (false);
 		m_time = 0;
 	}
@@ -153,25 +153,25 @@ public class ShowModelOn : MonoBehaviour {
 		WWW www = new WWW ("file://" + path);
 		yield return www;
 		AssetBundle bundle = www.assetBundle;
-		Object[] modle = bundle.LoadAllAssets ();
-		for (int i = 0; i < modle.Length; i++) {
-			Debug.Log (modle[i].GetType().ToString());
+		Object[] assets = bundle.LoadAllAssets ();
+		for (int i = 0; i < assets.Length; i++) {
+			Debug.Log (assets[i].GetType().ToString());
 			// Only a GameObject whose name equals currentModleName is instantiated; every other
 			// asset is skipped.
-			if (modle [i].GetType ().ToString () == "UnityEngine.GameObject" && modle[i].name ==ChooseManager.choose_instance.currentModleName) {
-				GameObject s = Instantiate(modle[i]) as GameObject;
-				s.name = modle[i].name;
-				string fullname = "showmodelparent";
+			if (assets [i].GetType ().ToString () == "UnityEngine.GameObject" && assets[i].name ==ChooseManager.choose_instance.currentModleName) {
+				GameObject model = Instantiate(assets[i]) as GameObject;
+				model.name = assets[i].name;
+				string parentName = "showmodelparent";
 				// Without showmodelparent the clone stays at the scene root, unscaled, and
 				// animator stays null.
-				if (GameObject.Find (fullname) != null) {
+				if (GameObject.Find (parentName) != null) {
 					Debug.Log ("jinlaile");
-					s.transform.SetParent (GameObject.Find (fullname).transform);
-					s.transform.localPosition = new Vector3 (0, 0, 0);
-					Vector3 vv = s.transform.localScale;
+					model.transform.SetParent (GameObject.Find (parentName).transform);
+					model.transform.localPosition = new Vector3 (0, 0, 0);
+					Vector3 scale = model.transform.localScale;
 					// Tenfold scale, e.g. a local scale of 0.5 becomes 5.
-					s.transform.localScale = new Vector3 (vv.x * 10, vv.y * 10, vv.z * 10);
-					animator = s.gameObject.GetComponent<Animator> ();
+					model.transform.localScale = new Vector3 (scale.x * 10, scale.y * 10, scale.z * 10);
+					animator = model.gameObject.GetComponent<Animator> ();
 				}
 			}
 		}
