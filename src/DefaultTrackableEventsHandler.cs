@@ -30,9 +30,9 @@ public class DefaultTrackableEventsHandler : MonoBehaviour {
 
 	public void HideAllModel()
 	{
-		foreach (Transform tras in allImageTarget) {
+		foreach (Transform imageTarget in allImageTarget) {
 			// Every entry must carry a DefaultsTrackableEventHandler.
-			tras.GetComponent<Vuforia.DefaultsTrackableEventHandler>().OnTrackingLost ();
+			imageTarget.GetComponent<Vuforia.DefaultsTrackableEventHandler>().OnTrackingLost ();
 		}
 	}
 

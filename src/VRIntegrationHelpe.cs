@@ -3,7 +3,7 @@ using Vuforia;
 using System.Collections.Generic;
 
 /// <summary>
-/// Picks the visible scan UI from m_state; other scripts reach it through vr_intance.
+/// Picks the visible scan UI from m_state; other scripts reach it through vr_instance.
 /// </summary>
 public class VRIntegrationHelpe : MonoBehaviour {
 
@@ -22,7 +22,7 @@ public class VRIntegrationHelpe : MonoBehaviour {
 	/// <summary>
 	/// Assigned in Start, so it is null for any caller that runs before then.
 	/// </summary>
-	public static VRIntegrationHelpe vr_intance;
+	public static VRIntegrationHelpe vr_instance;
 
 	public bool isReturn;//是否点击返回按钮
 
@@ -36,7 +36,7 @@ public class VRIntegrationHelpe : MonoBehaviour {
 	public MState m_state;
 
 	void Start () {
-		vr_intance = this;
+		vr_instance = this;
 		m_list.Add (m_image);
 		m_list.Add (m_go_small_btn);
 		m_list.Add (m_go_big_btn);
@@ -68,10 +68,10 @@ public class VRIntegrationHelpe : MonoBehaviour {
 
 	public void HideAllModel()
 	{
-		foreach (GameObject tras in Global.allImageTarget) {
+		foreach (GameObject content in Global.allImageTarget) {
 			// Destroyed or empty entries are skipped.
-			if (tras != null) {
-				tras.gameObject.SetActive (false);
+			if (content != null) {
+				content.gameObject.SetActive (false);
 			}
 		}
 	}

@@ -66,7 +66,7 @@ namespace Vuforia
                     }
 
                     // Other targets' content is hidden first, so only one page shows at a time.
-                    VRIntegrationHelpe.vr_intance.HideAllModel ();
+                    VRIntegrationHelpe.vr_instance.HideAllModel ();
                     Global.lastTrackName = mTrackableBehaviour.TrackableName;
                 
 					OnTrackingFound();
@@ -78,7 +78,7 @@ namespace Vuforia
                 if (mTrackableBehaviour.TrackableName.Contains(ChooseManager.choose_instance.currentBook)) {
 					OnTrackingLost ();
 					if (isFirstFound && ChooseManager.choose_instance.currentModleName == mTrackableBehaviour.TrackableName) {
-						VRIntegrationHelpe.vr_intance.m_state = VRIntegrationHelpe.MState.SCAN_AFEAR;
+						VRIntegrationHelpe.vr_instance.m_state = VRIntegrationHelpe.MState.SCAN_AFEAR;
 						Global.lastTrackName = string.Empty;
 						ChooseManager.choose_instance.currentModleName = mTrackableBehaviour.TrackableName;
 						isFirstFound = true;
@@ -94,7 +94,7 @@ namespace Vuforia
         public virtual void OnTrackingFound()
         {
 			// SCAN_MID shows the small button on the next Update.
-			VRIntegrationHelpe.vr_intance.m_state = VRIntegrationHelpe.MState.SCAN_MID;
+			VRIntegrationHelpe.vr_instance.m_state = VRIntegrationHelpe.MState.SCAN_MID;
 
 			ChooseManager.choose_instance.currentModleName = mTrackableBehaviour.TrackableName;
 
