@@ -171,7 +171,7 @@ public class ShowModelOn : MonoBehaviour {
 					Vector3 scale = model.transform.localScale;
 					// Tenfold scale, e.g. a local scale of 0.5 becomes 5.
 					model.transform.localScale = new Vector3 (scale.x * 10, scale.y * 10, scale.z * 10);
-					animator = model.gameObject.GetComponent<Animator> ();
+					animator = model.GetComponent<Animator> ();
 				}
 			}
 		}

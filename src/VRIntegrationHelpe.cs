@@ -71,7 +71,7 @@ public class VRIntegrationHelpe : MonoBehaviour {
 		foreach (GameObject content in Global.allImageTarget) {
 			// Destroyed or empty entries are skipped.
 			if (content != null) {
-				content.gameObject.SetActive (false);
+				content.SetActive (false);
 			}
 		}
 	}

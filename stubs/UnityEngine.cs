@@ -69,7 +69,6 @@ namespace UnityEngine
 			if (inScene) Engine.scene.Add (this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive (bool value) => activeSelf = value;
 		public T GetComponent<T> () => components.OfType<T> ().FirstOrDefault ();

@@ -103,7 +103,7 @@ namespace Vuforia
 			}
 			// A name containing "Video" routes ClickGo to video playback; any other name goes to
 			// the model scene.
-			if (mTrackableBehaviour.TrackableName.ToString().Contains("Video")) {
+			if (mTrackableBehaviour.TrackableName.Contains("Video")) {
 				Debug.Log (">>>>>>>>>>>>>>>>mTrackableBehaviour.TrackableName:" + mTrackableBehaviour.TrackableName);
 				Global.isVideo = true;
 			} else {
